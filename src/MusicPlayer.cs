@@ -1,0 +1,45 @@
+using UnityEngine;
+
+public class MusicPlayer : MonoBehaviour {
+	public static MusicPlayer instance;
+	
+	AudioSource audioSource;
+	
+	/// <summary>
+	/// Each Awake overwrites instance. DontDestroyOnLoad keeps the music running across scene
+	/// loads.
+	/// </summary>
+	void Awake() {
+		instance = this;
+		
+		audioSource = GetComponent<AudioSource>();
+			
+		CheckMusicPlay();
+		
+		DontDestroyOnLoad(gameObject);
+	}
+	
+	public void Play() {
+		audio.Play();
+	}
+	
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	void CheckMusicPlay() {
+		if (MenuHandler.soundEnabled && !audioSource.isPlaying) {
+			audioSource.Play();
+		} else if (!MenuHandler.soundEnabled && audioSource.isPlaying) {
+			audioSource.Stop();
+		}
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		// Polled every frame, so changing MenuHandler.soundEnabled starts or stops the music with
+		// no explicit call.
+		CheckMusicPlay();
+	}
+}
