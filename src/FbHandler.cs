@@ -68,7 +68,7 @@ public class FbHandler : MonoBehaviour {
     #region Login
     #region Init
     public void FbInit() {
-        FB.Init(this.SetInit, this.OnHideUnity);
+        FB.Init(this.SetInit, OnHideUnity);
     }
 
     private void SetInit() {
@@ -108,6 +108,9 @@ public class FbHandler : MonoBehaviour {
         else
             OnLoggedIn();
     }
+
+    // The "Failed" box's login button sends LogIn with no argument: retry for the stored target.
+    public void LogIn() { LogIn(loginAfterTarget, loginAfterMethod); }
 
     void LoginCallback(FBResult result) {
         Debug.Log("LoginCallback");

@@ -12,6 +12,7 @@ public class GooglePlayHelper : MonoBehaviour {
 		PlayGamesPlatform.Activate();
 		scoreLeaderboard = Social.CreateLeaderboard();
 		scoreLeaderboard.id = leaderboard;
+		LogIn();
 	}
 	
 	// Update is called once per frame

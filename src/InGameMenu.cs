@@ -106,7 +106,9 @@ public class InGameMenu : MonoBehaviour {
 	
 				// save best Time
 				CheckButton.SetBestTime(thisLevelIndex, smScript.totalTime);	
-			}
+			} else
+				PlayerPrefs.SetInt("TutorialCompleted", 1);
+			AdHandler.AdEventCompleted++;
 		}
 	}
 

@@ -252,6 +252,8 @@ public class MatchConfig
         return strSetting;
     }
 
+    // Where the server config is fetched from; a run or test may point it elsewhere.
+    public static string configUrl = "http://galrivan.com/rickshaw_config.txt";
     static WWW www = null;
     private static float nextGameConfigUpdateTime = 0.0f;
 
@@ -259,7 +261,7 @@ public class MatchConfig
         
         if( Time.time > nextGameConfigUpdateTime ) {
             if (null == www) {
-                www = new WWW("http://galrivan.com/rickshaw_config.txt?t=" + (int)(UnityEngine.Random.Range(0, 1000) + Time.time));
+                www = new WWW(configUrl + "?t=" + (int)(UnityEngine.Random.Range(0, 1000) + Time.time));
                 Debug.Log("Loading server config");
             }
             else if (www.isDone) {

@@ -20,12 +20,12 @@ public class ScoreManager : MonoBehaviour {
 	InGameMenu igMenu;
 	
 	void Awake() {
-		// Build index minus 2 is the level index. Only indices below 20 load limits. Otherwise
-		// maxTime, maxScore and avgScore keep their inspector values.
+		// Build index minus 2 is the level index. Each level with an entry in InGameMenu's lists loads
+		// its limits. Otherwise maxTime, maxScore and avgScore keep their inspector values.
 		int loadedLvl = Application.loadedLevel;
 		//메뉴에서 떨어진 건 2만큼이니까, -2해주고요,
 		int lvl = loadedLvl-2;
-		if (lvl < 20) {
+		if (lvl < InGameMenu.listMaxTime.Length) {
 			maxTime = InGameMenu.listMaxTime[lvl];
 			maxScore = InGameMenu.listMaxScores[lvl];
 			avgScore = InGameMenu.listAvgScores[lvl];

@@ -1,0 +1,10 @@
+    /// <summary>
+    /// The sound a MessageBox plays when it opens. None plays nothing.
+    /// </summary>
+    public enum MessageBoxEvent
+    {
+        None,
+        Success,
+        Failed,
+        GameOver
+    }
