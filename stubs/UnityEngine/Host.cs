@@ -56,7 +56,7 @@ namespace StandIn
 
 		public static void Run(float seconds)
 		{
-			for (float t = 0f; t < seconds - 1e-4f; t += frameTime) World.Step(frameTime);
+			for (int frames = (int)Math.Ceiling(seconds / frameTime - 1e-3); frames > 0; frames--) World.Step(frameTime);
 		}
 
 		public static void Press(KeyCode key) { Input.held.Add(key); Input.down.Add(key); }
