@@ -74,3 +74,11 @@ public abstract class GameTest : IDisposable
 		Host.Step();
 	}
 }
+
+/// <summary>A tap's target in tests: counts the methods that reach it.</summary>
+public class Receiver : MonoBehaviour
+{
+	public int yes, no;
+	void Yes() { yes++; }
+	void No() { no++; }
+}

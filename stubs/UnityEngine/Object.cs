@@ -49,7 +49,7 @@ namespace UnityEngine
 			this.name = name;
 			inScene = !World.buildingPrefab;
 			if (inScene) World.objects.Add(this);
-			trans = AddComponent<Transform>();
+			trans = (Transform)World.Attach(this, typeof(Transform));
 		}
 
 		public Transform transform { get { return trans; } }
