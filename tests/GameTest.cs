@@ -15,7 +15,7 @@ using Xunit;
 /// </summary>
 public abstract class GameTest : IDisposable
 {
-	static readonly string emptyConfigUrl = ServeEmpty();
+	protected static readonly string emptyConfigUrl = ServeEmpty();
 
 	static string ServeEmpty()
 	{
@@ -66,6 +66,16 @@ public abstract class GameTest : IDisposable
 		Host.Press(KeyCode.RightArrow);
 		Host.Run(seconds);
 		Host.Release(KeyCode.RightArrow);
+	}
+
+	/// <summary>Steps frames while waiting in real time for what arrives over HTTP.</summary>
+	protected static void WaitFor(Func<bool> done)
+	{
+		for (int i = 0; i < 500 && !done(); i++) {
+			Host.Step();
+			System.Threading.Thread.Sleep(10);
+		}
+		Assert.True(done());
 	}
 
 	protected static void Load(int level)
