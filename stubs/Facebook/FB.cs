@@ -1,4 +1,4 @@
-// Stand-in for the Facebook SDK: sign-in, Graph API answers from the host's table, feed and deep links, all logged; not the real service.
+// Stand-in for the Facebook SDK: sign-in, Graph API answers from the host's table, feed and deep links, logged and answered on the next frame; not the real service.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -47,7 +47,8 @@ namespace Facebook
 		{
 			loggedIn = !refuses;
 			Debug.Log("FB.Login " + scope + (loggedIn ? ": signed in" : ": refused"));
-			callback(loggedIn ? new FBResult("{}") : new FBResult(null, "Login refused"));
+			FBResult result = loggedIn ? new FBResult("{}") : new FBResult(null, "Login refused");
+			World.later.Add(() => callback(result));
 		}
 
 		public static void Logout()
@@ -64,16 +65,21 @@ namespace Facebook
 			string text;
 			bool known = answers.TryGetValue(query, out text);
 			Debug.Log("FB.API " + method + " " + query + (known ? "" : ": error"));
-			callback(known ? new FBResult(text) : new FBResult(null, "Unknown query " + query));
+			FBResult result = known ? new FBResult(text) : new FBResult(null, "Unknown query " + query);
+			World.later.Add(() => callback(result));
 		}
 
 		public static void Feed(string link = "", string linkName = "", string linkCaption = "", string linkDescription = "", FacebookDelegate callback = null)
 		{
 			Debug.Log("FB.Feed " + link + " \"" + linkDescription + "\"");
-			if (callback != null) callback(new FBResult("{\"id\":\"post\"}"));
+			if (callback != null) World.later.Add(() => callback(new FBResult("{\"id\":\"post\"}")));
 		}
 
-		public static void GetDeepLink(FacebookDelegate callback) { callback(new FBResult(deepLink)); }
+		public static void GetDeepLink(FacebookDelegate callback)
+		{
+			FBResult result = new FBResult(deepLink);
+			World.later.Add(() => callback(result));
+		}
 	}
 
 	namespace MiniJSON

@@ -22,6 +22,7 @@ namespace StandIn
 			World.components.Clear();
 			World.destroys.Clear();
 			World.coroutines.Clear();
+			World.later.Clear();
 			World.scenes.Clear();
 			World.javaAnswers.Clear();
 			World.log.Clear();

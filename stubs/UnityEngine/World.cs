@@ -13,6 +13,8 @@ namespace UnityEngine
 		internal static List<Component> components = new List<Component>();
 		internal static List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
 		internal static List<Coroutine> coroutines = new List<Coroutine>();
+		/// <summary>Answers of the service stand-ins, delivered on the next frame as a real service answers later.</summary>
+		internal static List<Action> later = new List<Action>();
 		internal static List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
 		internal static Dictionary<string, object> javaAnswers = new Dictionary<string, object>();
 		internal static List<string> log = new List<string>();
@@ -156,6 +158,9 @@ namespace UnityEngine
 				}
 			Broadcast("Update");
 			foreach (Coroutine co in coroutines.ToArray()) if (!co.atEndOfFrame) Resume(co);
+			Action[] answers = later.ToArray();
+			later.Clear();
+			foreach (Action answer in answers) answer();
 			LeanTween.Advance();
 			Broadcast("LateUpdate");
 			Triggers();
