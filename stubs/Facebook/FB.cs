@@ -12,7 +12,7 @@ public class FBResult
 	public string Text { get; private set; }
 	public string Error { get; private set; }
 	public Texture Texture { get; private set; }
-	public FBResult(string text, string error = null) { Text = text; Error = error; Texture = error == null ? new Texture2D(128, 128, TextureFormat.RGB24, false) : null; }
+	public FBResult(string text, string error = null) { Text = text; Error = error; }
 }
 
 namespace Facebook
