@@ -17,7 +17,7 @@ public class FBResult
 
 namespace Facebook
 {
-	public enum HttpMethod { GET, POST, DELETE }
+	public enum HttpMethod { GET, DELETE }
 
 	public static class FB
 	{

@@ -63,7 +63,7 @@ namespace UnityEngine
 		public static int height { get; internal set; } = 1080;
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android }
+	public enum RuntimePlatform { OSXEditor, WindowsEditor, IPhonePlayer, Android }
 
 	public static class Application
 	{

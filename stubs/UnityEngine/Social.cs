@@ -30,7 +30,7 @@ namespace UnityEngine.SocialPlatforms
 
 		protected virtual string Name { get { return "Social (local)"; } }
 		protected bool signedIn;
-		public Dictionary<string, long> scores = new Dictionary<string, long>();
+		readonly Dictionary<string, long> scores = new Dictionary<string, long>();
 
 		public ILocalUser localUser { get { return this; } }
 		public bool authenticated { get { return signedIn; } }
