@@ -81,7 +81,7 @@ public class FacebookTests : GameTest
 		FbHandler.instance.FbScreenshot("Hello");
 		Assert.False(Host.Logged("FB.Feed"));
 		Host.Step();
-		Assert.True(Host.log.Any(l => l.StartsWith("FB.Feed") && l.EndsWith("\"Hello\"")));
+		Assert.Contains(Host.log, l => l.StartsWith("FB.Feed") && l.EndsWith("\"Hello\""));
 	}
 
 	[Fact]
@@ -125,6 +125,6 @@ public class FacebookTests : GameTest
 		Assert.Equal("Challenge Now", challenge.textTitle.text);
 		challenge.buttonAccept.SimulateClick();
 		Host.Step();
-		Assert.True(Host.log.Any(l => l.StartsWith("FB.Feed") && l.Contains("I finished level 1.")));
+		Assert.Contains(Host.log, l => l.StartsWith("FB.Feed") && l.Contains("I finished level 1."));
 	}
 }
