@@ -62,7 +62,7 @@ public class CameraPanning : MonoBehaviour {
 			        tempDelta.x = Mathf.Clamp(tempDelta.x / 1000.0f, -0.05f, 0.05f);
 			        tempDelta.y = Mathf.Clamp(tempDelta.y / 1000.0f, -0.05f, 0.05f);
 
-			        if (tempDelta.x != 0) 
+			        if (tempDelta.x != 0 || tempDelta.y != 0) 
 			        {
 				        // Negated so the map follows the drag.
 				        Vector3 newPos = new Vector3(-tempDelta.x * mouseSensitivity, -tempDelta.y * mouseSensitivity, 0);

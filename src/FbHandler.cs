@@ -125,11 +125,12 @@ public class FbHandler : MonoBehaviour {
     }
 
     void OnLoggedIn() {
-        if (fbLoginInitialized) return;
+        // The profile is fetched once; a later LogIn still calls its target back.
+        bool firstLogin = !fbLoginInitialized;
         fbLoginInitialized = true;
 
         Debug.Log("Logged in. ID: " + FB.UserId);
-        FbGetInitInfo();
+        if (firstLogin) FbGetInitInfo();
         if (null != loginAfterTarget && !string.IsNullOrEmpty(loginAfterMethod)) {
             Debug.Log("Target: " + loginAfterTarget.name + ", method: " + loginAfterMethod);
             loginAfterTarget.SendMessage(loginAfterMethod);
@@ -236,6 +237,7 @@ public class FbHandler : MonoBehaviour {
         tex.Apply();
 
         byte[] screenshot = tex.EncodeToPNG();
+        Destroy(tex);
 
         var wwwForm = new WWWForm();
         wwwForm.AddBinaryData("image", screenshot, "LudoFriends.png");

@@ -70,7 +70,7 @@ public class InGameMenu : MonoBehaviour {
 			guiTimeText.renderer.enabled = false;
 		}
 
-		if (Input.GetKey("s"))
+		if (Input.GetKeyDown("s"))
 			ResultWindowCall();
 
 		// Freezing follows changes to paused by comparing it with freezAll, so freeze and unfreeze

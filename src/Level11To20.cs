@@ -8,7 +8,8 @@ public class Level11To20 : MonoBehaviour {
 	
 	private float offsetX;
 	private float offsetY;
-	private int indexLevelOpen;
+	// No button of this page opens: the open one, level one, is on the first page.
+	private int indexLevelOpen = -1;
 	private int index;
 	
 	// Use this for initialization

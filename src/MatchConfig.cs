@@ -176,7 +176,8 @@ public class MatchConfig
     private static void GetConfigVal(string[] strArray, int index, out int val, int defaultVal) {
         val = defaultVal;
         if (index < strArray.Length) {
-            int.TryParse(strArray[index], out val);
+            if (!int.TryParse(strArray[index], out val))
+                val = defaultVal;
         }
     }
 
@@ -198,7 +199,11 @@ public class MatchConfig
     /// <returns><c>true</c>, if game config was refreshed, <c>false</c> otherwise.</returns>
     /// <param name="strServerData">String server data.</param>
     public static bool RefreshGameConfig(string strServerData) {
-        string strDecrypted = Decrypt(strServerData.TrimStart('\r', '\n')).TrimEnd('\r', '\n');
+        // A body that does not decrypt (an error page) is rejected like a short one.
+        string strDecrypted = string.Empty;
+        try { strDecrypted = Decrypt(strServerData.TrimStart('\r', '\n')).TrimEnd('\r', '\n'); }
+        catch (FormatException) { }
+        catch (CryptographicException) { }
         char[] splitChar = { '|' };
         string[] tokens = strDecrypted.Split(splitChar);
 

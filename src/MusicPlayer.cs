@@ -6,10 +6,11 @@ public class MusicPlayer : MonoBehaviour {
 	AudioSource audioSource;
 	
 	/// <summary>
-	/// Each Awake overwrites instance. DontDestroyOnLoad keeps the music running across scene
-	/// loads.
+	/// The first player is kept: a copy that a later load brings destroys itself. DontDestroyOnLoad
+	/// keeps the music running across scene loads.
 	/// </summary>
 	void Awake() {
+		if (null != instance && this != instance) { Destroy(gameObject); return; }
 		instance = this;
 		
 		audioSource = GetComponent<AudioSource>();

@@ -45,7 +45,7 @@ public class PopupMenu : MonoBehaviour {
 			BoxCollider bc = go.GetComponent<BoxCollider>();
 			
 			//포함된 아이템은 넘아가야지.
-			if (listItemCanBeClicked.Contains(bc)) {
+			if (null == bc || listItemCanBeClicked.Contains(bc)) {
 				continue;
 			}
 		

@@ -80,6 +80,9 @@ public class TutorialHandler : MonoBehaviour
 
 	void SlowDownGame ()
 	{
+		// Hide may come before the text has scaled in: time then stays at 1.
+		if (!actionPending)
+			return;
 		Time.timeScale = timeSlowDownScale;
 
 		// GUI Components should be ignored by lowering timeScale. So we have to hide them.

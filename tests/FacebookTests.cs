@@ -35,6 +35,8 @@ public class FacebookTests : GameTest
 		Assert.Equal("Ann", FbHandler.username);
 		Assert.True(Host.Logged("FB.API GET /555") && Host.Logged("FB.API DELETE /555_1000"));
 		Assert.Equal(1, r.yes);
+		fb.LogIn(r.gameObject, "Yes");
+		Assert.Equal(2, r.yes);
 	}
 
 	[Fact]

@@ -94,6 +94,9 @@ public class MapTests : GameTest
 		Host.Mouse(new Vector3(300, 100, 0), true);
 		Host.Step();
 		Near(-6.25f, cam.position.x);
+		Host.Mouse(new Vector3(300, 300, 0), true);
+		Host.Step();
+		Near(-0.25f, cam.position.y);
 		for (int i = 0; i < 40; i++) {
 			Host.Mouse(new Vector3(500 + 200 * i, 100, 0), true);
 			Host.Step();
@@ -147,7 +150,9 @@ public class MapTests : GameTest
 		Assert.True(first[0].spriteOn.gameObject.activeSelf && !first[0].spriteOff.gameObject.activeSelf);
 		Assert.True(!first[1].spriteOn.gameObject.activeSelf && first[1].spriteOff.gameObject.activeSelf);
 		Assert.Equal(20f, main.level11To20.transform.position.x);
-		Assert.Equal(10, main.level11To20.GetComponentsInChildren<LevelButton>().Length);
+		LevelButton[] second = main.level11To20.GetComponentsInChildren<LevelButton>();
+		Assert.Equal(10, second.Length);
+		Assert.False(second[0].spriteOn.gameObject.activeSelf);
 		main.gameObject.SendMessage("Last11To20Level");
 		Assert.Equal(new[] { -20f, 0f }, new[] { main.level1To10.transform.position.x, main.level11To20.transform.position.x });
 		main.gameObject.SendMessage("First1To10Level");

@@ -110,6 +110,7 @@ public class MessageBoxTests : GameTest
 	{
 		PlayerPrefs.SetInt("RunningLevel", 1);
 		Load(1);
+		new GameObject("Round").AddComponent<SphereCollider>().gameObject.AddComponent<tk2dUIItem>();
 		MessageBox first = MessageBox.ShowMessageBox(MessageBoxEvent.None, "T", "M");
 		Tap("CheckPoint0");
 		Assert.Equal(1, Application.loadedLevel);

@@ -77,6 +77,7 @@ public class TitleTests : GameTest
 		Load(0);
 		Assert.False(MenuHandler.soundEnabled);
 		Assert.False(MusicPlayer.instance.audio.isPlaying);
+		Assert.Single(Object.FindObjectsOfType(typeof(MusicPlayer)));
 	}
 
 	[Fact]

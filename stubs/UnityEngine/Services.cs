@@ -34,6 +34,7 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKey(string name) { return GetKey(KeyByName(name)); }
+		public static bool GetKeyDown(string name) { return GetKeyDown(KeyByName(name)); }
 
 		static KeyCode KeyByName(string name)
 		{

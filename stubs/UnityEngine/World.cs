@@ -165,12 +165,7 @@ namespace UnityEngine
 			Broadcast("LateUpdate");
 			Triggers();
 			foreach (Coroutine co in coroutines.ToArray()) if (co.atEndOfFrame) Resume(co);
-			foreach (KeyValuePair<Object, float> d in destroys.ToArray())
-				if (d.Value <= Time.time)
-				{
-					destroys.Remove(d);
-					DestroyNow(d.Key);
-				}
+			DestroyDue();
 			Input.down.Clear();
 			inFrame = false;
 			if (pendingLoad >= 0)
@@ -179,6 +174,16 @@ namespace UnityEngine
 				pendingLoad = -1;
 				Load(level);
 			}
+		}
+
+		static void DestroyDue()
+		{
+			foreach (KeyValuePair<Object, float> d in destroys.ToArray())
+				if (d.Value <= Time.time)
+				{
+					destroys.Remove(d);
+					DestroyNow(d.Key);
+				}
 		}
 
 		static void Resume(Coroutine co)
@@ -244,6 +249,11 @@ namespace UnityEngine
 		{
 			if (obj.Dead) return;
 			GameObject go = obj as GameObject;
+			if (!(obj is GameObject || obj is Component))
+			{
+				obj.destroyed = true;
+				return;
+			}
 			if (go == null)
 			{
 				Component c = (Component)obj;
@@ -284,6 +294,8 @@ namespace UnityEngine
 				List<Component> arrived = held;
 				held = null;
 				foreach (Component c in arrived) if (c.owner.activeInHierarchy) Wake(c);
+				// As in Unity, what Awake destroys during a load is gone before any Start or Update.
+				DestroyDue();
 			}
 		}
 
