@@ -249,7 +249,7 @@ namespace UnityEngine
 		{
 			if (obj.Dead) return;
 			GameObject go = obj as GameObject;
-			if (!(obj is GameObject || obj is Component))
+			if (go == null && !(obj is Component))
 			{
 				obj.destroyed = true;
 				return;
