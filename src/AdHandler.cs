@@ -6,13 +6,13 @@ public class AdHandler : MonoBehaviour {
 	public MenuType thisMenu = MenuType.GameOver;
 	/// <summary>
 	/// These are static, so the counters are shared by every AdHandler of the same menu for the
-	/// whole session. They are indexed by (int)MenuType, so every MenuType used must cast below 4.
+	/// whole session. They are indexed by (int)MenuType, so every MenuType used must come before Total.
 	/// </summary>
-	public static int[] screenAppearanceChartboost = new int[4];
-	public static int[] screenAppearanceGoogleAds = new int[4];
-	public static int[] screenAppearanceApplovin = new int[4];
-	public static int[] screenAppearanceiAd = new int[4];
-	public static int[] screenAppearanceAdcolony = new int[4];
+	public static int[] screenAppearanceChartboost = new int[(int)MenuType.Total];
+	public static int[] screenAppearanceGoogleAds = new int[(int)MenuType.Total];
+	public static int[] screenAppearanceApplovin = new int[(int)MenuType.Total];
+	public static int[] screenAppearanceiAd = new int[(int)MenuType.Total];
+	public static int[] screenAppearanceAdcolony = new int[(int)MenuType.Total];
 	/// <summary>
 	/// The value -1 means the count has not yet been read from player prefs. Stored values are
 	/// never negative, so -1 can mark this state.
