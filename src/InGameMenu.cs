@@ -117,8 +117,7 @@ public class InGameMenu : MonoBehaviour {
 		pauseButton.gameObject.SetActive(false);
 		if (MenuHandler.soundEnabled)
 			resultWindow.audio.Play();
-		float tScore = smScript.totalScore;
-		scoreText.text = "Score : "+System.Math.Round(tScore, 0);
+		scoreText.text = "Score : "+System.Math.Round(smScript.totalScore, 0);
 		scoreText.Commit();
 		// This runs before Update saves this run's time, so the best time shown is the stored one.
 		// A stored value of 0 means there is no record yet, and this run's time is shown instead.
@@ -209,7 +208,7 @@ public class InGameMenu : MonoBehaviour {
 	IEnumerator ShowStarSplash (float delay, Vector3 position) {
 		yield return new WaitForSeconds (0.5f);
 		// The splash object appears 0.5 s after the call and is destroyed 1 s later.
-		Destroy((GameObject)Instantiate(Resources.Load("EffectResultStar"), position, Quaternion.identity), 1);
+		Destroy(Instantiate(Resources.Load("EffectResultStar"), position, Quaternion.identity), 1);
 	}
 
 	void ShowStar2()

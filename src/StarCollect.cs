@@ -46,7 +46,7 @@ public class StarCollect : MonoBehaviour {
 			Motorcycle_Controller.score += 10;
 			StarSoundMaker.MakeSound();
 			
-			Destroy(Instantiate(Resources.Load("EffectStarCollect"), transform.position, Quaternion.identity) as GameObject, 0.5f);
+			Destroy(Instantiate(Resources.Load("EffectStarCollect"), transform.position, Quaternion.identity), 0.5f);
 			Destroy(gameObject);
 		}
 	}
