@@ -61,7 +61,6 @@ public class CheckButton : MonoBehaviour {
 			PlayerPrefs.SetInt("RunningLevel",levelID);
 		
 		Debug.Log("LevelID"+ PlayerPrefs.GetInt("level" + levelID));
-		CheckPoint cp = FindObjectOfType(typeof(CheckPoint)) as CheckPoint;
 
 		PlayerPrefs.Save();
 	}

@@ -84,9 +84,6 @@ public class MessageBox : MonoBehaviour
 			// The picture must be active before SetMessageBox runs, because that method checks
 			// activeSelf to move the text and the accept button down.
 			mb.spritePic.gameObject.SetActive(true);
-			
-			Vector3 vecSize = mb.spritePic.GetBounds().size;
-			
 		}
 		
 		mb.SetMessageBox(title, msg, acceptButtonText, target, acceptMethod, cancelMethod);

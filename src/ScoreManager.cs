@@ -22,9 +22,8 @@ public class ScoreManager : MonoBehaviour {
 	void Awake() {
 		// Build index minus 2 is the level index. Each level with an entry in InGameMenu's lists loads
 		// its limits. Otherwise maxTime, maxScore and avgScore keep their inspector values.
-		int loadedLvl = Application.loadedLevel;
 		//메뉴에서 떨어진 건 2만큼이니까, -2해주고요,
-		int lvl = loadedLvl-2;
+		int lvl = Application.loadedLevel-2;
 		if (lvl < InGameMenu.listMaxTime.Length) {
 			maxTime = InGameMenu.listMaxTime[lvl];
 			maxScore = InGameMenu.listMaxScores[lvl];

@@ -63,8 +63,7 @@ public class ShadowMotorcycle : MonoBehaviour {
 			Vector3 offset = listMotorPos[listIndex+1] - listMotorPos[listIndex];
 			// z is not interpolated; the depth comes from the current sample.
 			offset.z = 0f; 
-			Vector3 newPos = transform.position;
-			newPos = listMotorPos[listIndex] + t*offset;
+			Vector3 newPos = listMotorPos[listIndex] + t*offset;
 			transform.position = newPos + bodyOffset;
 			
 			Vector3 newAng = transform.eulerAngles;
