@@ -55,8 +55,8 @@ public class CubeGrouper : MonoBehaviour {
 				dis.z = 0;
 				if(dis.sqrMagnitude <= radius * radius)
 				{
-					float dotProduc = Vector3.Dot(boxStarting.transform.right,(colThis.transform.right));
-					if(dotProduc > 0)
+					float dotProduct = Vector3.Dot(boxStarting.transform.right,(colThis.transform.right));
+					if(dotProduct > 0)
 					{
 						listAllCubes.Add(colThis);
 						boxStarting = colThis;
@@ -67,11 +67,11 @@ public class CubeGrouper : MonoBehaviour {
 		}
 		
 		// Appends each cube's chain index to its name, e.g. "Cube - 0", in chain order.
-		int kk = 0;
+		int chainIndex = 0;
 		foreach (BoxCollider colThis in listAllCubes) 
 		{
-			colThis.name = colThis.name + " - " + kk;
-			kk ++;
+			colThis.name = colThis.name + " - " + chainIndex;
+			chainIndex ++;
 		}
 	}
 }

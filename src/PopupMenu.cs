@@ -32,17 +32,17 @@ public class PopupMenu : MonoBehaviour {
 	/// listItemCanBeClicked. OnDisable turns them back on.
 	/// </summary>
 	void OnEnable() {
-		tk2dUIItem[] goFound = FindObjectsOfType(typeof(tk2dUIItem)) as tk2dUIItem[];
+		tk2dUIItem[] itemsFound = FindObjectsOfType(typeof(tk2dUIItem)) as tk2dUIItem[];
 		Transform parentPop = transform;
 		
 		listButtons.Clear();
 		
-		foreach (tk2dUIItem go in goFound) {
-			if (go.transform.IsChildOf(parentPop)) {
+		foreach (tk2dUIItem item in itemsFound) {
+			if (item.transform.IsChildOf(parentPop)) {
 				continue;
 			}
 			
-			BoxCollider bc = go.GetComponent<BoxCollider>();
+			BoxCollider bc = item.GetComponent<BoxCollider>();
 			
 			//포함된 아이템은 넘아가야지.
 			if (null == bc || listItemCanBeClicked.Contains(bc)) {
